@@ -58,7 +58,8 @@ public class LifeManager : MonoBehaviour
             addLife = true;
         }
 
-        if (health == 0)
+        // Once only: run again, GameOver would set Time.timeScale back to 0 after a menu button set it to 1.
+        if (health == 0 && theLevelManger.start)
         {
             theLevelManger.xMark.SetActive(false);
             theLevelManger.start = false;
