@@ -58,7 +58,8 @@ public class LifeManager : MonoBehaviour
             addLife = true;
         }
 
-        // Once only: run again, GameOver would set Time.timeScale back to 0 after a menu button set it to 1.
+        // Runs once: called every frame, GameOver would set Time.timeScale back to 0 after a menu
+        // button had set it to 1, and the next scene would wait forever.
         if (health == 0 && theLevelManger.start)
         {
             theLevelManger.xMark.SetActive(false);
