@@ -87,8 +87,7 @@ public static class Scenes
         AudioManager click = Sound("Click", "Click", 0.1f);
         ObjectClick objectClick = Make("Object Click").AddComponent<ObjectClick>();
         LevelManager levelManager = Make("Level Manager").AddComponent<LevelManager>();
-        GameObject scoreHolder = Make("Score Manager");
-        ScoreManager scoreManager = scoreHolder.AddComponent<ScoreManager>();
+        ScoreManager scoreManager = Make("Score Manager").AddComponent<ScoreManager>();
         GameObject heart = Make("Heart");
         heart.SetActive(false);
         LifeManager lifeManager = Make("Life Manager").AddComponent<LifeManager>();
