@@ -93,7 +93,7 @@ public static class Scenes
         LifeManager lifeManager = Make("Life Manager").AddComponent<LifeManager>();
         BoostsManager boostsManager = Make("Boosts Manager").AddComponent<BoostsManager>();
         GameObject playlistHolder = Make("Playlist");
-        AudioSource music = playlistHolder.AddComponent<AudioSource>();
+        playlistHolder.AddComponent<AudioSource>();
         Playlist playlist = playlistHolder.AddComponent<Playlist>();
         GameObject adHolder = Make("Ad Handler");
         AdHandler adHandler = adHolder.AddComponent<AdHandler>();
