@@ -59,7 +59,7 @@ public class AdHandler : MonoBehaviour
                 // shows the amount granted now, before the increase below.
                 StartCoroutine(DisplayReward());
                 theScoreManager.adRewardAmount += coinsToGive;
-                PlayerPrefs.SetInt("CoinAmount", coinsToGive);
+                PlayerPrefs.SetInt("CoinAmount", theScoreManager.adRewardAmount);
                 PlayerPrefs.Save();
                 // Steps go 25, 50, …, 250. Every step is a multiple of 25, so the != test halts
                 // growth exactly at 250.

@@ -73,10 +73,11 @@ public class BoostsManager : MonoBehaviour
 
     /// <summary>
     /// Raises both lifeCount (the heart index) and health. addLife makes LifeManager show the heart
-    /// at the new lifeCount.
+    /// at the new lifeCount. At ten hearts, the most LifeManager holds, the boost is kept.
     /// </summary>
     public void ExtraLife()
     {
+        if (theLifeManager.lifeCount >= 9) return;
         theLifeManager.lifeCount += 1;
         theLifeManager.health += 1;
         theLifeManager.addLife = true;

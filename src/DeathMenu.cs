@@ -13,8 +13,8 @@ public class DeathMenu : MonoBehaviour
     public ObjectClick objectClickScript;
 
     /// <summary>
-    /// Runs on every load of this scene: the saved CoinAmount is added to the total, and the load
-    /// counts toward the next ad.
+    /// Runs on every load of this scene: the saved CoinAmount is added to the total once, then
+    /// cleared, and the load counts toward the next ad.
     /// </summary>
     private void Awake()
     {
@@ -32,6 +32,9 @@ public class DeathMenu : MonoBehaviour
         }
 
         coinTotal += coinAmount;
+        PlayerPrefs.SetInt("CoinTotal", coinTotal);
+        PlayerPrefs.SetInt("CoinAmount", 0);
+        PlayerPrefs.Save();
         adCounter += 1;
 
 

@@ -336,12 +336,17 @@ public class LevelManager : MonoBehaviour
                 }
 
                 // While the first colour still has taps left, any other tap fails the question, so
-                // the colours must be tapped in the order called. Tapping past zero also fails.
+                // the colours must be tapped in the order called. Tapping past zero, or a colour
+                // that wasn't called, also fails.
                 if (timesToClick == 0)
                 {
                     if (timesToClick1 == 0)
                     {
                         StartCoroutine(ActivationRoutine(true));
+                    }
+                    else if (colorPressed != colorSelector && colorPressed != colorSelector2)
+                    {
+                        StartCoroutine(ActivationRoutine(false));
                     }
                 }
                 else if (colorPressed != colorSelector || timesToClick < 0 || timesToClick1 < 0)
@@ -396,12 +401,17 @@ public class LevelManager : MonoBehaviour
                 }
 
                 // Same rule as round 2: the first colour's taps must run out first, then the
-                // question succeeds when the other two counts also reach 0.
+                // question succeeds when the other two counts also reach 0, and fails on a tap past
+                // zero or a colour that wasn't called.
                 if (timesToClick == 0)
                 {
                     if (timesToClick1 == 0 && timesToClick2 == 0)
                     {
                         StartCoroutine(ActivationRoutine(true));
+                    }
+                    else if (timesToClick1 < 0 || timesToClick2 < 0 || (colorPressed != colorSelector && colorPressed != colorSelector2 && colorPressed != colorSelector3))
+                    {
+                        StartCoroutine(ActivationRoutine(false));
                     }
                 }
                 else if (colorPressed != colorSelector || timesToClick < 0 || timesToClick1 < 0 || timesToClick2 < 0)

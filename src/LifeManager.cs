@@ -49,8 +49,9 @@ public class LifeManager : MonoBehaviour
             score = 0;         
         }
 
-        // Grants a bonus heart when the score since the last lost life is exactly 100.
-        if(score == 100)
+        // Grants a bonus heart when the score since the last lost life is exactly 100, while fewer
+        // than ten hearts show.
+        if(score == 100 && lifeCount < 9)
         {
             lifeCount += 1;
             health += 1;

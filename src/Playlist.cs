@@ -21,14 +21,8 @@ public class Playlist : MonoBehaviour
     {
         if (play)
         {
-            if (!myAudio.isPlaying)
-            {
-                // The int overload of Random.Range excludes its upper bound, so any index from 0
-                // to Length-1 can be picked, repeats included.
-                myAudio.clip = songList[Random.Range(0, songList.Length)];
-               
-                myAudio.Play();
-            }
+            // Paused or resumed first: a paused source reports that it isn't playing, so the
+            // check below would otherwise start another song.
             if (pause)
             {
                 myAudio.Pause();
@@ -36,6 +30,14 @@ public class Playlist : MonoBehaviour
             else if (!pause)
             {
                 myAudio.UnPause();
+            }
+            if (!myAudio.isPlaying && !pause)
+            {
+                // The int overload of Random.Range excludes its upper bound, so any index from 0
+                // to Length-1 can be picked, repeats included.
+                myAudio.clip = songList[Random.Range(0, songList.Length)];
+               
+                myAudio.Play();
             }
         }
         else

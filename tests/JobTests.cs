@@ -137,6 +137,14 @@ public class JobTests : Play
         Answer(level);
         Assert.Equal(3, Hearts());
         Assert.Equal(3, level.theLifeManager.health);
+
+        Object.FindObjectOfType<BoostsManager>().extraLifeCount = 8;
+        Engine.Run(0);
+        for (int press = 0; press < 7; press++) Assert.True(Program.Press("Extra Life"));
+        level.theLifeManager.score = 99;
+        Answer(level);
+        Assert.True(Program.Press("Extra Life"));
+        Assert.Equal((10, 10), (Hearts(), level.theLifeManager.health));
     }
 
     [Fact]
@@ -201,9 +209,15 @@ public class JobTests : Play
         Assert.Equal("+ 25", TextOf("Reward Display").text);
         Engine.Run(1.1f);
         Assert.Null(GameObject.Find("Reward Display"));
+        Assert.True(Program.Press("Watch Ad"));
 
         Assert.True(Program.Press("Restart"));
-        Assert.Equal(25, Object.FindObjectOfType<DeathMenu>().coinTotal);
+        Assert.Equal(75, Object.FindObjectOfType<DeathMenu>().coinTotal);
+        Engine.Run(5.5f);
+        Object.FindObjectOfType<LifeManager>().health = 0;
+        Engine.Run(0);
+        Assert.True(Program.Press("Restart"));
+        Assert.Equal(75, Object.FindObjectOfType<DeathMenu>().coinTotal);
     }
 
     [Fact]
@@ -239,6 +253,14 @@ public class JobTests : Play
         Assert.Contains(music.clip, Object.FindObjectOfType<Playlist>().songList);
         Engine.Run(music.clip.length + 0.1f);
         Assert.True(music.isPlaying);
+        AudioClip song = music.clip;
+        Playlist playlist = Object.FindObjectOfType<Playlist>();
+        playlist.pause = true;
+        Engine.Run(1);
+        Assert.Equal((false, song), (music.isPlaying, music.clip));
+        playlist.pause = false;
+        Engine.Run(0);
+        Assert.Equal((true, song), (music.isPlaying, music.clip));
         level.theLifeManager.health = 0;
         Engine.Run(0);
         Assert.False(music.isPlaying);

@@ -32,7 +32,9 @@ public class RuleTests : Play
     [Fact]
     public void MultiTapsCountDownAndMustFollowTheCalledOrder()
     {
+        PlayerPrefs.SetInt("ExtraLifeCount", 2);
         LevelManager level = StartGame(49, 11, 100, 0);
+        for (int life = 0; life < 2; life++) Assert.True(Program.Press("Extra Life"));
         Tap(level.colorSelector2);
         Assert.True(level.xMark.activeSelf);
         Engine.Run(1.1f);
@@ -44,6 +46,13 @@ public class RuleTests : Play
         Assert.True(level.xMark.activeSelf);
         Engine.Run(1.1f);
 
+        int notCalled = 0;
+        while (notCalled == level.colorSelector || notCalled == level.colorSelector2) notCalled++;
+        Tap(level.colorSelector, level.timesToClick);
+        Tap(notCalled);
+        Assert.True(level.xMark.activeSelf);
+        Engine.Run(1.1f);
+
         int score = level.theScoreManager.scoreCount, taps = level.timesToClick + level.timesToClick1;
         Answer(level);
         Assert.Equal(score + taps + 1, level.theScoreManager.scoreCount);
@@ -52,6 +61,10 @@ public class RuleTests : Play
         Answer(level);
         Assert.True(level.round3 && level.multi);
         Assert.Equal(3, new System.Collections.Generic.HashSet<int> { level.colorSelector, level.colorSelector2, level.colorSelector3 }.Count);
+        Tap(level.colorSelector, level.timesToClick);
+        Tap(level.colorSelector2, level.timesToClick1 + 1);
+        Assert.True(level.xMark.activeSelf);
+        Engine.Run(1.1f);
         Answer(level);
     }
 
