@@ -75,8 +75,7 @@ public class CountDownController : MonoBehaviour
         // with start so the first question gets picked.
         if (theCount < 1)
         {
-            GameObject Object = GameObject.FindWithTag("InitialCountDown");
-            Object.SetActive(false);
+            GameObject.FindWithTag("InitialCountDown").SetActive(false);
             thePlaylist.play = true;
             levelManager.selectRound = true;
             levelManager.start = true;     
