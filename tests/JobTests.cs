@@ -10,7 +10,7 @@ public class JobTests : Play
     static Text TextOf(string name) => GameObject.Find(name).GetComponent<Text>();
 
     [Fact]
-    public void J1_SplashOpensTheMainMenuAfterWaitTime()
+    public void SplashOpensTheMainMenuAfterWaitTime()
     {
         Engine.LoadScene("Splash");
         Engine.Run(2.9f);
@@ -20,7 +20,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J2_MainMenuLoopsItsTuneAndOpensLoadingAndStore()
+    public void MainMenuLoopsItsTuneAndOpensLoadingAndStore()
     {
         Engine.LoadScene("MainMenu");
         Engine.Run(100);
@@ -33,7 +33,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J3_LoadingAsksForATouchAfterThreeSecondsThenOpensGame()
+    public void LoadingAsksForATouchAfterThreeSecondsThenOpensGame()
     {
         Engine.LoadScene("Loading");
         Engine.Run(0.5f);
@@ -51,7 +51,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J4_CountdownBeepsEachNumberLaysOutTheButtonsThenStartsTheGame()
+    public void CountdownBeepsEachNumberLaysOutTheButtonsThenStartsTheGame()
     {
         Engine.LoadScene("Game");
         Engine.Run(0);
@@ -80,7 +80,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J5_ARightTapScoresAndMovesTheButtonsAWrongOneCostsALife()
+    public void ARightTapScoresAndMovesTheButtonsAWrongOneCostsALife()
     {
         LevelManager level = StartGame(setUp => setUp.threshold = 0);
         HashSet<string> layouts = new HashSet<string>();
@@ -104,7 +104,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J6_RoundOneShowsTheCalledColourOtherRoundsRandomOnes()
+    public void RoundOneShowsTheCalledColourOtherRoundsRandomOnes()
     {
         Color[] called = { Color.red, Color.blue, Color.green, new Color32(255, 132, 0, 255), new Color32(146, 0, 255, 255), Color.yellow };
         LevelManager level = StartGame();
@@ -127,7 +127,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J7_HeartsShowHealthAMissHidesOneAndAHundredPointsAddOne()
+    public void HeartsShowHealthAMissHidesOneAndAHundredPointsAddOne()
     {
         LevelManager level = StartGame(setUp => setUp.threshold = 0);
         Assert.Equal(3, Hearts());
@@ -148,7 +148,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J8_BoostsWorkAreSpentAndSavedAndHideAtZero()
+    public void BoostsWorkAreSpentAndSavedAndHideAtZero()
     {
         LevelManager level = StartGame(setUp => setUp.threshold = 0);
         Assert.True(Program.Press("Double XP"));
@@ -173,7 +173,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J9_GameOverStopsTheGameAndItsMenuRestartsOrGoesBack()
+    public void GameOverStopsTheGameAndItsMenuRestartsOrGoesBack()
     {
         LevelManager level = StartGame(setUp => setUp.threshold = 0);
         Answer(level);
@@ -199,7 +199,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J10_AWatchedAdGivesCoinsThatCountIntoTheNextGame()
+    public void AWatchedAdGivesCoinsThatCountIntoTheNextGame()
     {
         LevelManager level = StartGame();
         level.theLifeManager.health = 0;
@@ -221,7 +221,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J11_StoreSellsABoostForCoinsThatTheNextGameHas()
+    public void StoreSellsABoostForCoinsThatTheNextGameHas()
     {
         PlayerPrefs.SetInt("CoinTotal", 120);
         PlayerPrefs.SetInt("DoubleXPCount", 2);
@@ -245,7 +245,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J12_SongsFollowOneAnotherWhilePlayingAndStopAtGameOver()
+    public void SongsFollowOneAnotherWhilePlayingAndStopAtGameOver()
     {
         LevelManager level = StartGame();
         level.stopCount = true;

@@ -52,7 +52,7 @@ public abstract class Play
     protected static void Miss(LevelManager level)
     {
         int health = level.theLifeManager.health;
-        Tap((level.colorSelector + 1) % 6);
+        Tap((level.colorSelector + 1) % Colours.Length);
         Engine.Run(1.1f);
         Assert.Equal(health - 1, level.theLifeManager.health);
     }

@@ -73,7 +73,7 @@ public class RuleTests : Play
     {
         LevelManager level = StartGame(0, 11, 100, 0);
         Assert.True(level.round2 && level.sequence);
-        Tap((level.colorSelector + 1) % 6);
+        Tap((level.colorSelector + 1) % Colours.Length);
         Assert.False(level.xMark.activeSelf);
         Tap(level.colorSelector2);
         Assert.True(level.xMark.activeSelf);
@@ -84,7 +84,7 @@ public class RuleTests : Play
         Assert.True(level.round3 && level.sequence);
         Tap(level.colorSelector);
         Tap(level.colorSelector2);
-        Tap((level.colorSelector3 + 1) % 6);
+        Tap((level.colorSelector3 + 1) % Colours.Length);
         Assert.True(level.xMark.activeSelf);
         Engine.Run(1.1f);
         Answer(level);
