@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of ../shared/jobs.md, from the scene where the player meets it.</summary>
+/// <summary>One test for each job the game does, from the scene where the player meets it.</summary>
 public class JobTests : Play
 {
     static Text TextOf(string name) => GameObject.Find(name).GetComponent<Text>();

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules that the jobs rest on, related cases grouped.</summary>
+/// <summary>The rules that the jobs rest on.</summary>
 public class RuleTests : Play
 {
     /// <summary>Starts a game whose first call is picked with these values set in the scene.</summary>
